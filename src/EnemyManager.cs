@@ -59,9 +59,8 @@ public class EnemyManager : MonoBehaviour
     private IEnumerator startFiring(float wait)
     {
         yield return new WaitForSeconds(wait);
-        // This is an absolute Time.time value, so the first shot waits until the game clock passes
-        // 4 or 5 seconds; later in a level it fires on the next frame.
-        NextFireWait = Random.Range(4,6);
+        // The first shot comes 4 or 5 seconds after the jet is armed.
+        NextFireWait = Time.time + Random.Range(4,6);
         ShouldFire = true;
     }
 

@@ -60,9 +60,8 @@ public class EnemyManagerBoss : MonoBehaviour
             else
             {
                 obj = Instantiate(SingletonForScripts<References>.Instance._BulletTypes.SimpleBullet, SpawnParent.GetChild(i).position, SpawnParent.rotation) as GameObject;
-                // The index resets before it reaches the last entry, so only the first four points
-                // are used, in a cycle of 0,1,2,3.
-                if (All_Direction_Fire_Index + 1 == All_Direction_Fire_Pos.Count)
+                // The index wraps past the last entry, so all five points are used in turn.
+                if (All_Direction_Fire_Index == All_Direction_Fire_Pos.Count)
                 {
                     All_Direction_Fire_Index = 0;
                 }
