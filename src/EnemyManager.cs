@@ -134,6 +134,11 @@ public class EnemyManager : MonoBehaviour
     }
     public void ReduceHealth(float Damage)
     {
+        // A dead jet ignores hits that land before Destroy takes effect at the end of the frame.
+        if (EnemyHealth <= 0)
+        {
+            return;
+        }
         EnemyHealth -= Damage;
         // Health is clamped at zero so later hits cannot drive it further negative.
         if (EnemyHealth <= 0)

@@ -125,6 +125,11 @@ public class EnemyManagerBoss : MonoBehaviour
 
     public void ReduceHealth(float Damage)
     {
+        // A dead boss ignores hits that land before Destroy takes effect at the end of the frame.
+        if (EnemyHealth <= 0)
+        {
+            return;
+        }
         // The hit sound plays on roughly one hit in three so rapid fire does not stack it every
         // frame.
         if (Random.Range(0, 3).Equals(0))

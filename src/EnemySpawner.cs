@@ -137,7 +137,7 @@ public class EnemySpawner : MonoBehaviour
             // Int Random.Range excludes BorderDim[2], so x runs from BorderDim[0] to one below
             // BorderDim[2]; y is fixed at 80.
             temp = new Vector3(Random.Range((int)Constants.BorderDim[0], (int)Constants.BorderDim[2]), 80, Initial_Z_Val);
-            obj = Instantiate(targetObj, temp, targetObj.transform.rotation);
+            obj = Instantiate(targetObj, temp, InitialTransform.rotation);
             DecideEnemyHealthAndFire(obj);
             obj.SetActive(false);
 
@@ -159,7 +159,7 @@ public class EnemySpawner : MonoBehaviour
         for (int i = 0; i < EnemiesToSpawn; i++)
         {
             temp = new Vector3(Random.Range((int)Constants.BorderDim[0], (int)Constants.BorderDim[2]), 80, Initial_Z_Val);
-            obj = Instantiate(targetObj, temp, targetObj.transform.rotation);
+            obj = Instantiate(targetObj, temp, InitialTransform.rotation);
             obj.SetActive(false);
 
 
@@ -198,9 +198,9 @@ public class EnemySpawner : MonoBehaviour
         GameObject obj = null;
         for (int i = 0; i < EnemiesToSpawn; i++)
         {
-            // Mini-bosses all spawn at the same point; only their waypoints and the delay separate
-            // them.
-            obj = Instantiate(targetObj, targetObj.transform.position, targetObj.transform.rotation);
+            // Mini-bosses all spawn at InitialTransform, not at the shared prefab, which another
+            // spawner may have moved; only their waypoints and the delay separate them.
+            obj = Instantiate(targetObj, InitialTransform.position, InitialTransform.rotation);
             obj.SetActive(false);
 
             obj.GetComponent<RandomMovement>().MoveSpeed = 0.5f;

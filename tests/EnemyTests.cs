@@ -141,6 +141,7 @@ public class EnemyTests
     public void MiniBossWaveSpawnsAtOnePointWithHealthByLevel(int level, int min, int max)
     {
         Wave(level, 2, new Vector3(20, 80, 100)).is_Spawning_Chota_Don = true;
+        scene.Spawner("Later", new Vector3(-20, 80, 100), 0).is_Spawning_Chota_Don = true;
         var positions = new List<Vector3>();
         for (int i = 0; i < 5; i++)
         {
@@ -216,6 +217,7 @@ public class EnemyTests
         jets[0].ReduceHealth(1);
         Assert.True(jets[0]);
         jets[0].ReduceHealth(1);
+        jets[0].ReduceHealth(1);
         Assert.False(jets[0]);
         Assert.Equal(1, Sounds("SmallExplosion"));
         Assert.Equal(1, Count("BlueEffect", "RedEffect", "Explosion"));
@@ -276,6 +278,7 @@ public class EnemyTests
             chotaDon.ReduceHealth(1);
         }
         Assert.InRange(Sounds("AttackSound"), 70, 130);
+        chotaDon.ReduceHealth(1);
         chotaDon.ReduceHealth(1);
         Assert.Equal((false, 1, 0, false), ((bool)chotaDon, Count("ChotaDonEffects"), Count("BossEffects"), Variables.isLevelComplete));
         bosses[0].ReduceHealth(10000);
