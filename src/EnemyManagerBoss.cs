@@ -55,11 +55,11 @@ public class EnemyManagerBoss : MonoBehaviour
             GameObject obj;
             if (isBoss)
             {
-                obj = Instantiate(SingletonForScripts<References>.Instance._BulletTypes.SimpleBullet, SpawnParent.GetChild(i).position, SpawnParent.rotation) as GameObject;
+                obj = Instantiate(SingletonForScripts<References>.Instance._BulletTypes.SimpleBullet, SpawnParent.GetChild(i).position, SpawnParent.rotation);
             }
             else
             {
-                obj = Instantiate(SingletonForScripts<References>.Instance._BulletTypes.SimpleBullet, SpawnParent.GetChild(i).position, SpawnParent.rotation) as GameObject;
+                obj = Instantiate(SingletonForScripts<References>.Instance._BulletTypes.SimpleBullet, SpawnParent.GetChild(i).position, SpawnParent.rotation);
                 // The index wraps past the last entry, so all five points are used in turn.
                 if (All_Direction_Fire_Index == All_Direction_Fire_Pos.Count)
                 {

@@ -194,7 +194,6 @@ public class EnemySpawner : MonoBehaviour
     }
     IEnumerator Spawn_ChotaDon()
     {
-        Vector3 temp = Vector3.zero;
         GameObject obj = null;
         for (int i = 0; i < EnemiesToSpawn; i++)
         {
