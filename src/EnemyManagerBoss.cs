@@ -153,8 +153,8 @@ public class EnemyManagerBoss : MonoBehaviour
         if (EnemyHealth%boosterChecker == 0)
         {
             var pos = new Vector3(transform.position.x, Constants.BorderDim[1], transform.position.z);
-            var obj = Random.Range(0, 2);
-            if (obj.Equals(0))
+            var chances = Random.Range(0, 2);
+            if (chances.Equals(0))
             {
                 // Level 0 drops only cannon boosters; other levels split health and cannon evenly.
                 if (Constants.selectedLevel == 0)
@@ -166,7 +166,7 @@ public class EnemyManagerBoss : MonoBehaviour
                     Instantiate(SingletonForScripts<References>.Instance._Boosters.HealthBooster, pos, Quaternion.identity);
                 }
             }
-            else if (obj.Equals(1))
+            else if (chances.Equals(1))
             {
                 Instantiate(SingletonForScripts<References>.Instance._Boosters.CannonBooster, pos, Quaternion.identity);
             }
