@@ -9,8 +9,8 @@ using static ExampleScene;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Runs the enemies' scripts in the example scene on the stand-in's frame loop: one test a job,
-/// then the rules the jobs rest on.
+/// Runs the enemies' scripts in the example scene on the stand-in's frame loop: the waves, fire
+/// and deaths, then the rules they rest on.
 /// </summary>
 public class EnemyTests
 {
